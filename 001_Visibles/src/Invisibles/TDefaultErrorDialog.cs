@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Borland.Delphi;
-using Invisibles.Units;
 
 namespace Invisibles
 {
@@ -250,7 +249,7 @@ namespace Invisibles
 		{
 			// Forces the ExceptionHandler unit's static constructor to run before this dialog is
 			// first used.
-			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Invisibles.Units.ExceptionHandler).TypeHandle);
+			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Invisibles.ExceptionHandler.Unit).TypeHandle);
 		}
 	}
 

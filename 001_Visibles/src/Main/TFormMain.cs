@@ -23,7 +23,7 @@ namespace Main
 		private TD.SandBar.MenuButtonItem ItemGenerate;
 		private TD.SandBar.MenuButtonItem ItemOptions;
 		private TD.SandBar.MenuButtonItem ItemExit;
-		private Invisibles.TExceptionHandler ExceptionHandler;
+		private Invisibles.ExceptionHandler.TExceptionHandler ExceptionHandler;
 		private TD.SandBar.MenuButtonItem ItemAbout;
 		private TD.SandBar.MenuButtonItem ItemNamespacesUncheckAll;
 		private TD.SandBar.MenuButtonItem ItemNamespacesCheckAll;
@@ -120,7 +120,7 @@ namespace Main
 			this.ItemGenerate = new TD.SandBar.MenuButtonItem();
 			this.ItemOptions = new TD.SandBar.MenuButtonItem();
 			this.ItemAbout = new TD.SandBar.MenuButtonItem();
-			this.ExceptionHandler = new Invisibles.TExceptionHandler();
+			this.ExceptionHandler = new Invisibles.ExceptionHandler.TExceptionHandler();
 			((System.ComponentModel.ISupportInitialize)(this.StatusBarAssemblies)).BeginInit();
 			this.PanelAssemblies.SuspendLayout();
 			this.PanelMore.SuspendLayout();

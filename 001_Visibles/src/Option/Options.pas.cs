@@ -2,7 +2,6 @@ using System;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
 using Borland.Delphi;
-using Borland.Vcl;
 
 namespace Option {
 	/// <summary>

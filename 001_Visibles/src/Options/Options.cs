@@ -3,7 +3,7 @@ using System.IO;
 using System.Xml.Serialization;
 using System.Collections;
 using System.Windows.Forms;
-using Commons;
+using Commons.Settings;
 
 namespace Options
 {
@@ -42,7 +42,7 @@ namespace Options
 		internal static TOptions Load() {
 			TOptions _Load;
 // The settings file is the executable path with its extension replaced by .xml.
-_Load = (TOptions)(LoadFrom(typeof(TOptions), Path.ChangeExtension(Application.ExecutablePath, ".xml")));
+_Load = (TOptions)(LoadFrom((MetaTSettingsObject)Borland.Delphi.System.Unit.GetMetaType(typeof(TOptions).TypeHandle), Path.ChangeExtension(Application.ExecutablePath, ".xml")));
 			return _Load;
 		}
 		

@@ -214,6 +214,17 @@ namespace Visibles.BorderExtender
             return Extendee is System.Windows.Forms.Control && !(Extendee is System.Windows.Forms.Form) && !(Extendee is TBorderExtender);
         }
 
+        /// <summary>
+        /// A control with no entry has no border, which reads as Adjust.
+        /// </summary>
+        [Category("Appearance")]
+        [Description("Controls what type of border is designed aroud the control (requires BorderStyle at None)")]
+        public Border3DStyle GetBorder3DStyle(object Ctl)
+        {
+            object Style = this.FBorder3DStyle[(Control)Ctl];
+            return Style != null ? (Border3DStyle)Style : Border3DStyle.Adjust;
+        }
+
         public void SetBorder3DStyle(object Ctl, Border3DStyle Value)
         {
             Control LControl = (Control)Ctl;

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 
 namespace Invisibles.ExceptionHandler
 {
-	public class TDefaultErrorDialog : System.Windows.Forms.Form
+	public partial class TDefaultErrorDialog : System.Windows.Forms.Form
 	{
 		/// <summary>
 		/// Required designer variable.

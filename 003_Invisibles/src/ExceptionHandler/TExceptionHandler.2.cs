@@ -10,7 +10,6 @@ using Borland.Delphi;
 using Borland.Delphi.System;
 namespace Invisibles.ExceptionHandler
 {
-	[ToolboxBitmap(typeof(TExceptionHandler), "TExceptionHandler.bmp")]
 	public partial class TExceptionHandler : Component
 	{
 		[CLSCompliant(false)]

@@ -7,7 +7,7 @@ namespace Invisibles.ExceptionHandler
 	[
 		ToolboxBitmap(typeof(TExceptionHandler), "TExceptionHandler.bmp")
 	]
-	public class TExceptionHandler : System.ComponentModel.Component
+	public partial class TExceptionHandler : System.ComponentModel.Component
 	{
 		internal bool FSimpleMessageBox;
 		internal bool FExitOnError;

@@ -10,7 +10,6 @@ using Borland.Delphi;
 using Borland.Delphi.System;
 namespace Invisibles.Splash
 {
-	[ToolboxBitmap(typeof(TSplash), "TSplash.bmp")]
 	public partial class TSplash : Component, IDisposable
 	{
 		[CLSCompliant(false)]

@@ -9,7 +9,7 @@ namespace Invisibles.Splash
 	[
 		ToolboxBitmap(typeof(TSplash), "TSplash.bmp")
 	]
-	public class TSplash : Component, System.IDisposable
+	public partial class TSplash : Component, System.IDisposable
 	{
 		internal Form FSplashForm;
 		internal int FFadingInterval;

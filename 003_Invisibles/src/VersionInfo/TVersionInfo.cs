@@ -10,7 +10,6 @@ using Borland.Delphi;
 using Borland.Delphi.System;
 namespace Invisibles.VersionInfo
 {
-	[ToolboxBitmap(typeof(TVersionInfo), "TVersionInfo.bmp")]
 	public partial class TVersionInfo : Component
 	{
 		[CLSCompliant(false)]

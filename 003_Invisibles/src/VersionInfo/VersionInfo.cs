@@ -52,7 +52,7 @@ namespace Invisibles.VersionInfo
 	[
 		ToolboxBitmap(typeof(TVersionInfo), "TVersionInfo.bmp")
 	]
-	public class TVersionInfo : Component
+	public partial class TVersionInfo : Component
 	{
 		private Container components;
 		internal bool FEnabled;

@@ -72,11 +72,11 @@ namespace Borland.Delphi.System
 				Type metaType = instanceType;
 				if (!metaType.IsSubclassOf(typeof(a)))
 				{
-					metaType = metaType.GetNestedType("@Meta" + metaType.Name, BindingFlags.Public | BindingFlags.NonPublic);
+					metaType = metaType.GetNestedType("Meta" + metaType.Name, BindingFlags.Public | BindingFlags.NonPublic);
 				}
 				if (metaType != null)
 				{
-					meta = metaType.GetField("@Instance").GetValue(null) as a;
+					meta = metaType.GetField("Instance").GetValue(null) as a;
 				}
 				else
 				{
@@ -166,6 +166,18 @@ namespace Borland.Delphi.System
 				return -1;
 			}
 			return 0;
+		}
+
+		/// <summary>
+		/// The command line's parameter at Index; 0 is the running program's path, and an index
+		/// past the last gives "".
+		/// </summary>
+		public static string ParamStr(int Index)
+		{
+			string[] args = Environment.GetCommandLineArgs();
+			if (Index == 0)
+				return Assembly.GetEntryAssembly() != null ? Assembly.GetEntryAssembly().Location : args[0];
+			return Index > 0 && Index < args.Length ? args[Index] : "";
 		}
 
 		public static string CharToString(char Val)
