@@ -677,14 +677,14 @@ namespace Main
 					Item.Tag=A;
 					Item.SubItems.Add(A.Location);
 					if(ListAssemblies.Items.Count<=1)
-						StatusBarAssemblies.Text=string.Format("Assebly: {0}",A.GetName().Name);
+						StatusBarAssemblies.Text=string.Format("Assembly: {0}",A.GetName().Name);
 					else
 						StatusBarAssemblies.Text=string.Format("{0} Assemblies, {1} Namespaces, {2} Types",ListAssemblies.Items.Count,ListNamespaces.Items.Count,ListNames.Items.Count);
 					ReflectAssembly(A,Item.Index,false);
 					ListNames.Sort();
 					ListNamespaces.Sort();
 					if(ListAssemblies.Items.Count<=1)
-						StatusBarAssemblies.Text=string.Format("Assebly: {0}, {1} Namespaces, {2} Types",A.GetName().Name,ListNamespaces.Items.Count,ListNames.Items.Count);
+						StatusBarAssemblies.Text=string.Format("Assembly: {0}, {1} Namespaces, {2} Types",A.GetName().Name,ListNamespaces.Items.Count,ListNames.Items.Count);
 					else
 						StatusBarAssemblies.Text=string.Format("{0} Assemblies, {1} Namespaces, {2} Types",ListAssemblies.Items.Count,ListNamespaces.Items.Count,ListNames.Items.Count);
 				}
@@ -1326,6 +1326,8 @@ namespace Main
 			FormOptions=new TFormOptions();
 			Options=FormOptions.Options;
 			ApplicationSts=TApplicationSts.Load(TApplicationSts.z.bk);
+			// No scaling to the font, so the stored size is the size shown.
+			AutoScale=false;
 			Size=ApplicationSts.MainFormSize;
 			PanelAssemblies.Size=new Size(PanelAssemblies.Size.Width,ApplicationSts.PanelHeights.Assemblies);
 			PanelNamespaces.Size=new Size(PanelNamespaces.Size.Width,ApplicationSts.PanelHeights.Namespaces);
