@@ -28,6 +28,12 @@ static class Driver
 		return (T)Obj.GetType().GetField(Name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(Obj);
 	}
 
+	/// <summary>Clicks the named button as the mouse does.</summary>
+	public static void Press(object Obj, string Button)
+	{
+		typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Get<Button>(Obj, Button), new object[] { EventArgs.Empty });
+	}
+
 	public static void Click(object Obj, string Handler)
 	{
 		Obj.GetType().GetMethod(Handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Obj, new object[] { null, EventArgs.Empty });
