@@ -100,6 +100,8 @@ public class InvisiblesTests
 		splash.Open();
 		Assert.True(Until(() => form.Visible));
 		Assert.Equal(1.0, form.Opacity);
+		// Closed a while after it shows, as a program does once its main window is up.
+		Thread.Sleep(300);
 		splash.Close();
 		Assert.Null(splash.SplashForm);
 		Assert.True(Until(() => !form.Visible));

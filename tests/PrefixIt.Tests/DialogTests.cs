@@ -13,11 +13,6 @@ public class DialogTests
 		FirstRun();
 	}
 
-	static TOptions Stored()
-	{
-		return (TOptions)TOptions.LoadFrom((Commons.Settings.TSettingsObject.MetaTSettingsObject)Borland.Delphi.System.Unit.GetMetaType(typeof(TOptions).TypeHandle), OptionsFile);
-	}
-
 	[Fact]
 	public void OptionsOkStoresAndRefreshesCancelChangesNothingReloadRereads()
 	{

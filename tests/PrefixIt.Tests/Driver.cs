@@ -5,13 +5,11 @@ using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 /// <summary>
 /// Drives TFormMain as a user does: its handlers are called, and the dialogs they open are
 /// answered by a timer that runs inside their modal loop.
 /// </summary>
-static class Driver
+static partial class Driver
 {
 	public static readonly string OptionsFile = Path.ChangeExtension(Application.ExecutablePath, ".xml");
 	public static readonly string LayoutFile = Path.ChangeExtension(Application.ExecutablePath, ".sts");
@@ -23,41 +21,15 @@ static class Driver
 		File.Delete(LayoutFile);
 	}
 
-	public static T Get<T>(object Obj, string Name)
-	{
-		return (T)Obj.GetType().GetField(Name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(Obj);
-	}
-
-	/// <summary>Clicks the named button as the mouse does.</summary>
-	public static void Press(object Obj, string Button)
-	{
-		typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Get<Button>(Obj, Button), new object[] { EventArgs.Empty });
-	}
-
 	public static void Click(object Obj, string Handler)
 	{
 		Obj.GetType().GetMethod(Handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Obj, new object[] { null, EventArgs.Empty });
 	}
 
-	/// <summary>Runs Action; each modal form it opens is handed to Answer, which must close it.</summary>
-	public static void Answering(Action<Form> Answer, Action Action)
+	/// <summary>The options as the settings file holds them.</summary>
+	public static Options.TOptions Stored()
 	{
-		Form answered = null;
-		Timer timer = new Timer();
-		timer.Interval = 200;
-		timer.Tick += delegate
-		{
-			foreach (Form form in Application.OpenForms)
-				if (form.Modal && form != answered && form.Visible)
-				{
-					answered = form;
-					Answer(form);
-					break;
-				}
-		};
-		timer.Start();
-		try { Action(); }
-		finally { timer.Stop(); timer.Dispose(); }
+		return (Options.TOptions)Options.TOptions.LoadFrom((Commons.Settings.TSettingsObject.MetaTSettingsObject)Borland.Delphi.System.Unit.GetMetaType(typeof(Options.TOptions).TypeHandle), OptionsFile);
 	}
 
 	public static void Accept(Form Form)

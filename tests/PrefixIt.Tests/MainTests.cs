@@ -15,11 +15,6 @@ public class MainTests
 		FirstRun();
 	}
 
-	static TOptions Stored()
-	{
-		return (TOptions)TOptions.LoadFrom((Commons.Settings.TSettingsObject.MetaTSettingsObject)Borland.Delphi.System.Unit.GetMetaType(typeof(TOptions).TypeHandle), OptionsFile);
-	}
-
 	[Fact]
 	public void StartOpensTheWindowAndRestoresTheStoredLayout()
 	{
