@@ -75,9 +75,13 @@ public class SettingsTests
 		options.RemoveExceptionPostfix = false;
 		options.FullOptionsInUnits = true;
 		options.SetKnownType("Sample.Alpha.Point2", "TPt", false);
+		options.SetKnownNamespace("Sample.Beta", "Be.ta", false);
 		options.StoreTo(OptionsFile);
 		Main.TFormMain form = Start();
 		Pick(form, "ItemLoad_Click", "Sample");
+		Pick(form, "ItemMerge_Click", "Extra");
+		Assert.Equal("BetaGadget", Row(form, "ListNames", "Sample.Beta.Gadget").SubItems[1].Text);
+		Assert.Equal("BetaExtra", Row(form, "ListNames", "Sample.Beta.Extra").SubItems[1].Text);
 		Assert.Equal("Widget", Row(form, "ListNames", "Sample.Alpha.Widget").SubItems[1].Text);
 		Assert.Equal("EBadThingException", Row(form, "ListNames", "Sample.Alpha.BadThingException").SubItems[1].Text);
 		Assert.Equal("TPt", Row(form, "ListNames", "Sample.Alpha.Point2").SubItems[1].Text);

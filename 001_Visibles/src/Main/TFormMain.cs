@@ -1033,6 +1033,10 @@ namespace Main
 											NSItem=ListNamespaces.Items.Add(NSpace);
 											Namespaces.Add(NSpace.ToUpper(),NSItem);
 										}
+										// A namespace listed by an earlier assembly gets this one's index and
+										// hands its prefix on to this assembly's types too.
+										else if(NSPrefixes[NSpace.ToUpper()]==null)
+											NSItem=(ListViewItem)(Namespaces[NSpace.ToUpper()]);
 									}
 									if(NSItem!=null)
 									{
