@@ -55,8 +55,6 @@ namespace About
             // 
             // TFormAbout
             // 
-            this.AcceptButton = this.BtnOk;
-            this.CancelButton = this.BtnOk;
             this.ClientSize = new System.Drawing.Size(274, 110);
             this.Controls.Add(this.BtnOk);
             this.Controls.Add(this.PanelAbout);
