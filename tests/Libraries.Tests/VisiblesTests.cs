@@ -1,3 +1,5 @@
+using System;
+using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Visibles.BorderExtender;
@@ -23,6 +25,47 @@ public class VisiblesTests
 		extender.SetBorder3DStyle(panel, Border3DStyle.Adjust);
 		Assert.Equal(0, panel.DockPadding.All);
 		Assert.Equal(Border3DStyle.Adjust, extender.GetBorder3DStyle(panel));
+
+		// A style set twice is hooked once, so a disposed extender draws no border.
+		extender.SetBorder3DStyle(panel, Border3DStyle.Sunken);
+		extender.SetBorder3DStyle(panel, Border3DStyle.Raised);
+		extender.Dispose();
+		panel.DrawToBitmap(image, new Rectangle(0, 0, 40, 30));
+		Assert.Equal(Color.White.ToArgb(), image.GetPixel(0, 15).ToArgb());
+	}
+
+	class DesignSite : ISite
+	{
+		public IComponent Component { get; set; }
+		public IContainer Container { get { return null; } }
+		public bool DesignMode { get { return true; } }
+		public string Name { get; set; }
+		public object GetService(Type Service) { return null; }
+	}
+
+	[Fact]
+	public void BorderExtenderFollowsDockChangesInTheDesignerWithoutHookingTwice()
+	{
+		TBorderExtender extender = new TBorderExtender();
+		Panel panel = new Panel();
+		panel.Size = new Size(40, 30);
+		panel.BackColor = Color.White;
+		TextBox text = new TextBox();
+		text.BorderStyle = BorderStyle.None;
+		text.Dock = DockStyle.Fill;
+		text.Site = new DesignSite();
+		panel.Controls.Add(text);
+		extender.SetBorder3DStyle(text, Border3DStyle.Flat);
+		text.Dock = DockStyle.Top;
+		text.Dock = DockStyle.Fill;
+		Assert.Equal(1, panel.DockPadding.All);
+		Bitmap image = new Bitmap(40, 30);
+		panel.DrawToBitmap(image, new Rectangle(0, 0, 40, 30));
+		Assert.NotEqual(Color.White.ToArgb(), image.GetPixel(20, 0).ToArgb());
+		extender.Dispose();
+		image = new Bitmap(40, 30);
+		panel.DrawToBitmap(image, new Rectangle(0, 0, 40, 30));
+		Assert.Equal(Color.White.ToArgb(), image.GetPixel(20, 0).ToArgb());
 	}
 
 	[Fact]

@@ -102,7 +102,10 @@ namespace Visibles.BorderExtender
 
         internal void DockChangedHandler(object Sender, System.EventArgs e)
         {
-            // Reapplying the current style redoes the parent's DockPadding for the new dock state.
+            // Reapplying the current style redoes the parent's DockPadding for the new dock state;
+            // a child that is no longer docked had set it, so it goes back to 0.
+            Control LControl = (Control)Sender;
+            if (LControl.Parent is ScrollableControl && LControl.Dock == DockStyle.None) ((ScrollableControl)LControl.Parent).DockPadding.All = 0;
             SetBorder3DStyle(Sender, GetBorder3DStyle(Sender));
         }
 
@@ -262,16 +265,20 @@ namespace Visibles.BorderExtender
             }
             else
             {
-                // Handlers are added on every non-Adjust set, so one control may gain repeated
-                // handlers across changes while removal takes off only one each time.
+                // Handlers are added only when the control had no style yet, so setting a style
+                // again, as DockChangedHandler does, hooks nothing twice.
+                bool LHooked = this.FBorder3DStyle.Contains(LControl);
                 this.FBorder3DStyle[LControl] = Value;
                 if (LControl is Panel)
                 {
                     // A null Parents entry keeps a Panel out of parent-side drawing, since it
                     // draws on itself.
                     this.Parents[LControl] = null;
-                    LControl.Paint += new PaintEventHandler(PaintHandler);
-                    LControl.Resize += new EventHandler(ResizeHandler);
+                    if (!LHooked)
+                    {
+                        LControl.Paint += new PaintEventHandler(PaintHandler);
+                        LControl.Resize += new EventHandler(ResizeHandler);
+                    }
                     Panel LPanel = (Panel)LControl;
                     switch (Value)
                     {
@@ -296,10 +303,10 @@ namespace Visibles.BorderExtender
                 else
                 {
                     this.Parents[LControl] = LControl.Parent;
-                    LControl.ParentChanged += new EventHandler(ParentChangedHandler);
+                    if (!LHooked) LControl.ParentChanged += new EventHandler(ParentChangedHandler);
                     // DockChanged is watched only in design mode, so docking changed at run time
                     // does not update the parent padding.
-                    if (LControl.Site != null && LControl.Site.DesignMode) LControl.DockChanged += new EventHandler(DockChangedHandler);
+                    if (!LHooked && LControl.Site != null && LControl.Site.DesignMode) LControl.DockChanged += new EventHandler(DockChangedHandler);
                     if (LControl.Parent != null)
                     {
                         if (LControl.Parent is ScrollableControl && LControl.Dock != DockStyle.None)
@@ -326,8 +333,11 @@ namespace Visibles.BorderExtender
                             }
                             LParent.Invalidate();
                         }
-                        LControl.Parent.Paint += new PaintEventHandler(ParentPaintHandler);
-                        LControl.Parent.Resize += new EventHandler(ParentResizeHandler);
+                        if (!LHooked)
+                        {
+                            LControl.Parent.Paint += new PaintEventHandler(ParentPaintHandler);
+                            LControl.Parent.Resize += new EventHandler(ParentResizeHandler);
+                        }
                     }
                 }
             }
