@@ -11,14 +11,14 @@ using static Driver;
 
 public class InvisiblesTests
 {
-	/// <summary>Raises an unhandled UI-thread error, then takes Handler off the application's errors.</summary>
+	/// <summary>Raises an unhandled UI-thread error, then disposes Handler, which takes it off the application's errors.</summary>
 	static void Raise(TExceptionHandler Handler, Exception Error, bool Last = true)
 	{
 		try { Application.OnThreadException(Error); }
 		finally
 		{
 			if (Last)
-				Application.ThreadException -= (ThreadExceptionEventHandler)Delegate.CreateDelegate(typeof(ThreadExceptionEventHandler), Handler, typeof(TExceptionHandler).GetMethod("ErrorHandler", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance));
+				Handler.Dispose();
 		}
 	}
 
@@ -38,9 +38,14 @@ public class InvisiblesTests
 		Raise(handler, error, false);
 		Assert.Same(error, seen);
 
-		handler.OnError -= onError;
-		Answering(form => { shown = form.GetType().Name; Press(form, "ContinueBtn"); }, () => Raise(handler, new Exception("dialog")));
+		// Once disposed, the handler no longer takes errors: the next one reaches only the other handler.
+		handler.Dispose();
+		seen = null;
+		TExceptionHandler other = new TExceptionHandler();
+		other.SimpleMessageBox = false;
+		Answering(form => { shown = form.GetType().Name; Press(form, "ContinueBtn"); }, () => Raise(other, new Exception("dialog")));
 		Assert.Equal("TDefaultErrorDialog", shown);
+		Assert.Null(seen);
 	}
 
 	[Fact]
@@ -102,7 +107,10 @@ public class InvisiblesTests
 		Assert.Equal(1.0, form.Opacity);
 		// Closed a while after it shows, as a program does once its main window is up.
 		Thread.Sleep(300);
-		splash.Close();
+		// The form belongs to the splash thread; closing it from here must not touch it.
+		Control.CheckForIllegalCrossThreadCalls = true;
+		try { splash.Close(); }
+		finally { Control.CheckForIllegalCrossThreadCalls = false; }
 		Assert.Null(splash.SplashForm);
 		Assert.True(Until(() => !form.Visible));
 	}
@@ -133,6 +141,10 @@ public class InvisiblesTests
 		Assert.Equal("1.0.0.0", info.FileVersion);
 		Assert.Equal(1, info.FileVersionNum.MajVer);
 		Assert.Throws<FileNotFoundException>(() => info.FileName = "missing.dll");
+		// This test assembly's file version is 1.2.3.4: the third part is the release, the fourth the build.
+		info.FileName = typeof(InvisiblesTests).Assembly.Location;
+		Assert.Equal(new[] { "3", "4" }, new[] { info.Release, info.Build });
+		Assert.Equal(new[] { 3, 4 }, new[] { info.FileVersionNum.RelVer, info.FileVersionNum.BldVer });
 
 		TVersionInfo disabled = new TVersionInfo(new Container());
 		Assert.Equal("", disabled.ProductName);

@@ -20,6 +20,13 @@ namespace Invisibles.ExceptionHandler
 			System.Windows.Forms.Application.ThreadException += new System.Threading.ThreadExceptionEventHandler(this.ErrorHandler);
 		}
 
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+				System.Windows.Forms.Application.ThreadException -= new System.Threading.ThreadExceptionEventHandler(this.ErrorHandler);
+			base.Dispose(disposing);
+		}
+
 		#region event OnError
 		[
 			Category("Behavior"),

@@ -67,6 +67,7 @@ namespace Invisibles.Splash
 			// calling Open.
 			if (SplashThread == null)
 			{
+				Closing = false;
 				if (FadingInterval != 0)
 					FSplashForm.Opacity = 0.0;
 				else
@@ -100,7 +101,8 @@ namespace Invisibles.Splash
 					Closing = true;
 				else
 				{
-					FSplashForm.Close();
+					// The form belongs to the splash thread, so it is closed there.
+					FSplashForm.Invoke(new MethodInvoker(FSplashForm.Close));
 					SplashThread = null;
 					FSplashForm = null;
 				}

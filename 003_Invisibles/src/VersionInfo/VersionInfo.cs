@@ -301,20 +301,21 @@ namespace Invisibles.VersionInfo
 				this.FProductVersion = FVIVersionInfo.ProductVersion;
 				this.FMajorVersion = FVIVersionInfo.FileMajorPart.ToString();
 				this.FMinorVersion = FVIVersionInfo.FileMinorPart.ToString();
-				this.FRelease = FVIVersionInfo.FilePrivatePart.ToString();
-				this.FBuild = FVIVersionInfo.FileBuildPart.ToString();
+				// The third part is the release and the fourth the build.
+				this.FRelease = FVIVersionInfo.FileBuildPart.ToString();
+				this.FBuild = FVIVersionInfo.FilePrivatePart.ToString();
 				// The same local record is filled twice; because it is a struct, each assignment
 				// stores a separate copy.
 				TVersionNumberRecord VersionNum;
 				VersionNum.MajVer = FVIVersionInfo.ProductMajorPart;
 				VersionNum.MinVer = FVIVersionInfo.ProductMinorPart;
-				VersionNum.RelVer = FVIVersionInfo.ProductPrivatePart;
-				VersionNum.BldVer = FVIVersionInfo.ProductBuildPart;
+				VersionNum.RelVer = FVIVersionInfo.ProductBuildPart;
+				VersionNum.BldVer = FVIVersionInfo.ProductPrivatePart;
 				this.FProductVersionNum = VersionNum;
 				VersionNum.MajVer = FVIVersionInfo.FileMajorPart;
 				VersionNum.MinVer = FVIVersionInfo.FileMinorPart;
-				VersionNum.RelVer = FVIVersionInfo.FilePrivatePart;
-				VersionNum.BldVer = FVIVersionInfo.FileBuildPart;
+				VersionNum.RelVer = FVIVersionInfo.FileBuildPart;
+				VersionNum.BldVer = FVIVersionInfo.FilePrivatePart;
 				this.FFileVersionNum = VersionNum;
 			}
 		}
