@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using Options;
@@ -86,5 +87,32 @@ public class DialogTests
 		}, () => Application.OnThreadException(new InvalidOperationException("broken")));
 		Assert.Equal("broken", message);
 		form.Close();
+
+		// The closed window's handler is gone: a later error opens no dialog of it.
+		int dialogs = 0;
+		System.Threading.ThreadExceptionEventHandler quiet = (sender, e) => { };
+		Application.ThreadException += quiet;
+		Answering(dialog => { dialogs++; Press(dialog, "ContinueBtn"); }, () => Application.OnThreadException(new InvalidOperationException("later")));
+		Application.ThreadException -= quiet;
+		Assert.Equal(0, dialogs);
+	}
+
+	[Fact]
+	public void TheProgramsBorderExtenderHooksAControlOnceAndClampsTweakedColours()
+	{
+		Visibles.TBorderExtender extender = new Visibles.TBorderExtender();
+		Panel panel = new Panel();
+		panel.Size = new Size(40, 30);
+		panel.BackColor = Color.White;
+		extender.SetBorder3DStyle(panel, Border3DStyle.Sunken);
+		extender.SetBorder3DStyle(panel, Border3DStyle.Raised);
+		extender.Dispose();
+		Bitmap image = new Bitmap(40, 30);
+		panel.DrawToBitmap(image, new Rectangle(0, 0, 40, 30));
+		Assert.Equal(Color.White.ToArgb(), image.GetPixel(0, 15).ToArgb());
+
+		Color color = Color.FromArgb(200, 250, 5, 128);
+		Assert.Equal(Color.FromArgb(200, 240, 0, 118), extender.TweakColor(color, -10));
+		Assert.Equal(Color.FromArgb(200, 255, 0, 128), extender.TweakColor(color, 10, -10, 0));
 	}
 }

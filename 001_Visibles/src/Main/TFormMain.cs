@@ -955,6 +955,7 @@ namespace Main
 				ApplicationSts.Store();
 				FormOptions.Dispose();
 				DialogFolder.Dispose();
+				ExceptionHandler.Dispose();
 				if(components!=null)
 					components.Dispose();
 			}

@@ -94,7 +94,8 @@ namespace Visibles
 			Control1 = ((Control)(Sender));
 			LSelf = this;
 			// Setting the current style again recomputes the parent's dock padding for the new
-			// Dock value.
+			// Dock value; a child that is no longer docked had set it, so it goes back to 0.
+			if (Control1.Parent is ScrollableControl && Control1.Dock == DockStyle.None) { ((ScrollableControl)(Control1.Parent)).DockPadding.All = 0; }
 			LSelf.SetBorder3DStyle(((Control)(Sender)), LSelf.GetBorder3DStyle(((Control)(Sender))));
 		}
 
@@ -163,15 +164,15 @@ namespace Visibles
 		}
 		public Color TweakColor(Color Color, int Delta){
 			Color _TweakColor;
-// Each channel is clamped at 255 only from above, so a negative Delta below -channel makes
-// FromArgb throw; for example R=250 with Delta 10 gives 255.
-_TweakColor = Color.FromArgb(((int)(Color.A)), Math.Min(((int)(Color.R)) + Delta, (int)255), Math.Min(((int)(Color.G)) + Delta, (int)255), Math.Min(((int)(Color.B)) + Delta, (int)255));
+// Each channel is clamped to 0..255; for example R=250 with Delta 10 gives 255, and R=5 with
+// Delta -10 gives 0.
+_TweakColor = Color.FromArgb(((int)(Color.A)), Math.Min(Math.Max(((int)(Color.R)) + Delta, 0), (int)255), Math.Min(Math.Max(((int)(Color.G)) + Delta, 0), (int)255), Math.Min(Math.Max(((int)(Color.B)) + Delta, 0), (int)255));
 			return _TweakColor;
 		}
 
 		public Color TweakColor(Color Color, int RDelta, int GDelta, int BDelta){
 			Color _TweakColor;
-_TweakColor = Color.FromArgb(((int)(Color.A)), Math.Min(((int)(Color.R)) + RDelta, (int)255), Math.Min(((int)(Color.G)) + GDelta, (int)255), Math.Min(((int)(Color.B)) + BDelta, (int)255));
+_TweakColor = Color.FromArgb(((int)(Color.A)), Math.Min(Math.Max(((int)(Color.R)) + RDelta, 0), (int)255), Math.Min(Math.Max(((int)(Color.G)) + GDelta, 0), (int)255), Math.Min(Math.Max(((int)(Color.B)) + BDelta, 0), (int)255));
 			return _TweakColor;
 		}
 
@@ -204,6 +205,7 @@ if (o1 != null) {_GetBorder3DStyle = (Border3DStyle)o1;} else {_GetBorder3DStyle
 			ScrollableControl o3;
 			ScrollableControl o4;
 			ScrollableControl _ScrollableControl;
+			bool LHooked;
 
 			o2 = ((Control)(Ctl));
 			// Adjust removes the border: handlers are unhooked and padding is reset before the
@@ -232,13 +234,18 @@ if (o1 != null) {_GetBorder3DStyle = (Border3DStyle)o1;} else {_GetBorder3DStyle
 				Parents.Remove(o2);
 			}
 			else {
+				// Handlers are hooked only when the control had no style yet, so setting a style
+				// again hooks nothing twice.
+				LHooked = FBorder3DStyle.Contains(o2);
 				FBorder3DStyle[o2] = Value;
 				// A Panel paints its own border and pads itself, while any other control relies on
 				// its parent for both.
 				if (o2 is Panel) {
 					Parents[o2] = null;
-					o2.Paint += new PaintEventHandler(PaintHandler);
-					o2.Resize += new EventHandler(ResizeHandler);
+					if (!LHooked) {
+						o2.Paint += new PaintEventHandler(PaintHandler);
+						o2.Resize += new EventHandler(ResizeHandler);
+					}
 					o4 = (ScrollableControl)(object)(((Panel)(o2)));
 					switch (Value) {
 						case Border3DStyle.Adjust: o4.DockPadding.All = 0;  break;
@@ -248,10 +255,10 @@ if (o1 != null) {_GetBorder3DStyle = (Border3DStyle)o1;} else {_GetBorder3DStyle
 				}
 				else {
 					Parents[o2] = o2.Parent;
-					o2.ParentChanged += new EventHandler(ParentChangedHandler);
+					if (!LHooked) { o2.ParentChanged += new EventHandler(ParentChangedHandler); }
 					// DockChanged is hooked only at design time, so Dock changes made at run time
 					// do not update the parent padding.
-					if (o2.Site != null && o2.Site.DesignMode) { o2.DockChanged += new EventHandler(DockChangedHandler); }
+					if (!LHooked && o2.Site != null && o2.Site.DesignMode) { o2.DockChanged += new EventHandler(DockChangedHandler); }
 					if (o2.Parent != null) {
 						if (o2.Parent is ScrollableControl && o2.Dock != DockStyle.None) {
 							_ScrollableControl = (ScrollableControl)(object)(o2.Parent);
@@ -262,10 +269,10 @@ if (o1 != null) {_GetBorder3DStyle = (Border3DStyle)o1;} else {_GetBorder3DStyle
 							}
 							_ScrollableControl.Invalidate();
 						}
-						// Nothing here unhooks earlier subscriptions, so calling this twice with a
-						// non-Adjust style adds the parent handlers twice.
-						o2.Parent.Paint += new PaintEventHandler(ParentPaintHandler);
-						o2.Parent.Resize += new EventHandler(ParentResizeHandler);
+						if (!LHooked) {
+							o2.Parent.Paint += new PaintEventHandler(ParentPaintHandler);
+							o2.Parent.Resize += new EventHandler(ParentResizeHandler);
+						}
 					}
 				}
 			}

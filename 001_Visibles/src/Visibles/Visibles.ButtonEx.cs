@@ -41,7 +41,7 @@ namespace Visibles
 			InitializeComponent();
 		}
 
-		[DefaultValue((short)0)]
+		[DefaultValue(false)]
 		[Category("Appearance")]
 		[Description("Determines if focus rectangle is shown")]
 		[Browsable(true)]

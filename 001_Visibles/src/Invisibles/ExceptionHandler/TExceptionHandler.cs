@@ -49,9 +49,18 @@ namespace Invisibles.ExceptionHandler
             // turned off.
             this.FSimpleMessageBox = true;
             this.FExitOnError = false;
-            // Every instance adds its own subscription to the application-wide event. Two
-            // instances mean each error is reported twice.
+            // Every instance adds its own subscription to the application-wide event, until it
+            // is disposed. Two instances mean each error is reported twice.
             Application.ThreadException += new ThreadExceptionEventHandler(this.ErrorHandler);
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                Application.ThreadException -= new ThreadExceptionEventHandler(this.ErrorHandler);
+            }
+            base.Dispose(disposing);
         }
 
         [Category("Behavior"), Description("Determines if a simple message box is sufficient."), Browsable(true)]

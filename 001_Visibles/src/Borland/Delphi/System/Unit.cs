@@ -58,7 +58,7 @@ namespace Borland.Delphi.System
 		{
 			if (MetaTypeMap == null)
 			{
-				MetaTypeMap = new Hashtable();
+				MetaTypeMap = Hashtable.Synchronized(new Hashtable());
 			}
 		}
 
@@ -101,7 +101,7 @@ namespace Borland.Delphi.System
 						meta = new a(ATypeHandle);
 					}
 				}
-				MetaTypeMap.Add(ATypeHandle, meta);
+				MetaTypeMap[ATypeHandle] = meta;
 			}
 			return meta;
 		}
