@@ -48,9 +48,7 @@ namespace Visibles
 		
 		public bool ShowFocusCues {
 			get {
-				bool _ShowFocusCues;
-_ShowFocusCues = FShowFocusCues;
-				return _ShowFocusCues;
+				return FShowFocusCues;
 			}
 			set {
 				if (FShowFocusCues != value) {
