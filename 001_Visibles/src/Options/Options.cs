@@ -40,10 +40,8 @@ namespace Options
 		public ArrayList KnownNamespaces;
 
 		internal static TOptions Load() {
-			TOptions _Load;
-// The settings file is the executable path with its extension replaced by .xml.
-_Load = (TOptions)(LoadFrom((MetaTSettingsObject)Borland.Delphi.System.Unit.GetMetaType(typeof(TOptions).TypeHandle), Path.ChangeExtension(Application.ExecutablePath, ".xml")));
-			return _Load;
+			// The settings file is the executable path with its extension replaced by .xml.
+			return (TOptions)LoadFrom((MetaTSettingsObject)Borland.Delphi.System.Unit.GetMetaType(typeof(TOptions).TypeHandle), Path.ChangeExtension(Application.ExecutablePath, ".xml"));
 		}
 		
 		internal void Store() {
@@ -52,8 +50,7 @@ _Load = (TOptions)(LoadFrom((MetaTSettingsObject)Borland.Delphi.System.Unit.GetM
 		public void SetKnownType(string NETName, string DelphiName, bool Exclude) {
 			int I, J;
 			bool Found;
-			TKnownType KnownType1;
-			TKnownType O1;
+			TKnownType LKnownType;
 
 			Found = false;
 			I = 0;
@@ -61,38 +58,36 @@ _Load = (TOptions)(LoadFrom((MetaTSettingsObject)Borland.Delphi.System.Unit.GetM
 			while (!Found && I < KnownTypes.Count) {
 				// The match ignores case, in line with the upper-cased keys in
 				// GetHashedKnownTypes.
-				if (string.Compare(((TKnownType)KnownTypes[I]).NETName, ((string)(NETName)), true)==0){
+				if (string.Compare(((TKnownType)KnownTypes[I]).NETName, NETName, true)==0){
 					{ J = I; I = KnownTypes.Count; Found = true;}
 				}
 				else {
 					I++;
 				}
 			}
-			KnownType1 = default(TKnownType);
+			LKnownType = null;
 			// An entry is kept only if it carries a name or an exclusion; an empty name with
 			// Exclude false deletes any existing entry.
 			if (!string.IsNullOrEmpty(DelphiName) || Exclude) {
-				KnownType1 = new TKnownType();
-				KnownType1.NETName = NETName;
-				KnownType1.DelphiName = DelphiName;
-				KnownType1.Exclude = Exclude;
+				LKnownType = new TKnownType();
+				LKnownType.NETName = NETName;
+				LKnownType.DelphiName = DelphiName;
+				LKnownType.Exclude = Exclude;
 			}
 			if (Found) {
 				if (!string.IsNullOrEmpty(DelphiName) || Exclude) {
-					O1 = KnownType1;
-					if (O1 == null) {KnownTypes[J] = null;} else {KnownTypes[J] = O1;}
+					KnownTypes[J] = LKnownType;
 				}
 				else KnownTypes.RemoveAt(J);
 			}
 			else if (!string.IsNullOrEmpty(DelphiName) || Exclude) {
-				KnownTypes.Add(KnownType1);
+				KnownTypes.Add(LKnownType);
 			}
 		}
 		public void SetKnownNamespace(string Name, string Prefix, bool Exclude) {
 			int I, J;
 			bool Found;
-			TKnownNamespace KnownNamespace1;
-			TKnownNamespace O2;
+			TKnownNamespace LKnownNamespace;
 
 			Found = false;
 			I = 0;
@@ -100,63 +95,62 @@ _Load = (TOptions)(LoadFrom((MetaTSettingsObject)Borland.Delphi.System.Unit.GetM
 			while (!Found && I < KnownNamespaces.Count) {
 				// The lookup ignores case, matching the upper-cased keys in
 				// GetHashedKnownNamespaces.
-				if (string.Compare(((TKnownNamespace)KnownNamespaces[I]).Name, ((string)(Name)), true)==0){
+				if (string.Compare(((TKnownNamespace)KnownNamespaces[I]).Name, Name, true)==0){
 					{ J = I; I = KnownNamespaces.Count; Found = true;}
 				}
 				else {
 					I++;
 				}
 			}
-			KnownNamespace1 = default(TKnownNamespace);
+			LKnownNamespace = null;
 			if (!string.IsNullOrEmpty(Prefix) || Exclude) {
-				KnownNamespace1 = new TKnownNamespace();
-				KnownNamespace1.Name = Name;
-				KnownNamespace1.Prefix = Prefix;
-				KnownNamespace1.Exclude = Exclude;
+				LKnownNamespace = new TKnownNamespace();
+				LKnownNamespace.Name = Name;
+				LKnownNamespace.Prefix = Prefix;
+				LKnownNamespace.Exclude = Exclude;
 			}
 			if (Found) {
 				if (!string.IsNullOrEmpty(Prefix) || Exclude) {
-					O2 = KnownNamespace1;
-					if (O2 == null) {KnownNamespaces[J] = null;} else {KnownNamespaces[J] = O2;}
+					KnownNamespaces[J] = LKnownNamespace;
 				}
 				else KnownNamespaces.RemoveAt(J);
 			}
 			else if (!string.IsNullOrEmpty(Prefix) || Exclude) {
-				KnownNamespaces.Add(KnownNamespace1);
+				KnownNamespaces.Add(LKnownNamespace);
 			}
 		}
 		public Hashtable GetHashedKnownTypes() {
-			Hashtable _GetHashedKnownTypes;  int I, Limit9;
-			_GetHashedKnownTypes = new Hashtable();
-			Limit9 = KnownTypes.Count - 1;
+			Hashtable Result;  int I, Limit;
+			Result = new Hashtable();
+			Limit = KnownTypes.Count - 1;
 			I = 0;
-			if (Limit9 >= I) {
-				Limit9++;
+			if (Limit >= I) {
+				Limit++;
 				do {
 					// A null NETName throws here, and so do two names that differ only in case,
 					// since Add rejects duplicate keys.
-					_GetHashedKnownTypes.Add(((TKnownType)KnownTypes[I]).NETName.ToUpper(), KnownTypes[I]);
+					Result.Add(((TKnownType)KnownTypes[I]).NETName.ToUpper(), KnownTypes[I]);
 					I++;
-				} while (I != Limit9);
+				} while (I != Limit);
 			}
-			return _GetHashedKnownTypes;
+			return Result;
 		}
 
 		public Hashtable GetHashedKnownNamespaces() {
-			Hashtable _GetHashedKnownNamespaces;  int I, Limit10;
-			_GetHashedKnownNamespaces = new Hashtable();
-			Limit10 = KnownNamespaces.Count - 1;
+			Hashtable Result;  int I, Limit;
+			Result = new Hashtable();
+			Limit = KnownNamespaces.Count - 1;
 			I = 0;
-			if (Limit10 >= I) {
-				Limit10++;
+			if (Limit >= I) {
+				Limit++;
 				do {
 					// Keys are upper-cased names, so callers must upper-case before looking up; a
 					// null Name throws.
-					_GetHashedKnownNamespaces.Add(((TKnownNamespace)KnownNamespaces[I]).Name.ToUpper(), KnownNamespaces[I]);
+					Result.Add(((TKnownNamespace)KnownNamespaces[I]).Name.ToUpper(), KnownNamespaces[I]);
 					I++;
-				} while (I != Limit10);
+				} while (I != Limit);
 			}
-			return _GetHashedKnownNamespaces;
+			return Result;
 		}
 
 		public TOptions() {

@@ -87,7 +87,7 @@ namespace Options
         /// Opens the custom panel for one namespace, listing its dot-separated parts as checkable
         /// prefix pieces and preselecting those in the saved prefix.
         /// </summary>
-        public System.Windows.Forms.DialogResult ShowDialogNamespace(string Namespace, string CustomPrefix, bool Exclude_)
+        public System.Windows.Forms.DialogResult ShowDialogNamespace(string Namespace, string CustomPrefix, bool Exclude)
         {
           this.FRefreshRequired = false;
           this.PanelCustom.Visible = true;
@@ -97,7 +97,7 @@ namespace Options
           this.ListNamespacePrefixes.BackColor = System.Drawing.Color.FromKnownColor(System.Drawing.KnownColor.Window);
           this.TextCustomNamePrefix.BackColor = System.Drawing.Color.FromKnownColor(System.Drawing.KnownColor.Window);
           this.SelectedName = Namespace;
-          this.SelectedExclude = Exclude_;
+          this.SelectedExclude = Exclude;
           this.ListNamespacePrefixes.Items.Clear();
           this.TextCustomNamePrefix.Text = CustomPrefix;
           // The handler is detached while the saved prefix's parts are checked, so the text box
@@ -106,9 +106,8 @@ namespace Options
           string[] Splitted = Namespace.Split(new char[] {'.'});
           int Index;
           int Item;
-          // Split never returns null, so this is the number of parts minus one; an empty namespace
-          // still yields one empty item.
-          int Last = (int) (Splitted == null ? 0 : Splitted.Length) - 1;
+          // An empty namespace still yields one empty item.
+          int Last = Splitted.Length - 1;
           for (Index = 0 ; Index <= Last; Index++)
             this.ListNamespacePrefixes.Items.Add(Splitted[Index]);
           System.Collections.Hashtable Hashtable = this.FOptions.GetHashedKnownNamespaces();
@@ -118,7 +117,7 @@ namespace Options
           if (KnownNamespace != null && !string.IsNullOrEmpty(KnownNamespace.Prefix))
           {
             Splitted = KnownNamespace.Prefix.Split(new char[] {'.'});
-            int LastPrefix = (int) (Splitted == null ? 0 : Splitted.Length) - 1;
+            int LastPrefix = Splitted.Length - 1;
             for (Index = 0 ; Index <= LastPrefix; Index++)
             {
               // A saved prefix part that is not among the namespace parts is skipped; for a
@@ -209,10 +208,9 @@ namespace Options
           // Any check change counts as an edit that needs a refresh.
           this.FRefreshRequired = true;
           System.Text.StringBuilder Namespace = new System.Text.StringBuilder();
-          int Count = 0;
           int Last = this.ListNamespacePrefixes.Items.Count - 1;
           int Index;
-          for (Index = Count ; Index <= Last; Index++)
+          for (Index = 0 ; Index <= Last; Index++)
             if (this.ListNamespacePrefixes.GetItemChecked(Index) ^ Index == e.Index)
             {
               Namespace.Append(this.ListNamespacePrefixes.Items[Index] as string);
@@ -233,10 +231,9 @@ namespace Options
             // Typing a custom prefix clears every check, and the handler is detached so the
             // clearing does not overwrite the typed text.
             this.ListNamespacePrefixes.ItemCheck -=  new System.Windows.Forms.ItemCheckEventHandler(this.ListNamespacePrefixes_ItemCheck);
-            int Count = 0;
             int Last = this.ListNamespacePrefixes.Items.Count - 1;
             int Index;
-            for (Index = Count ; Index <= Last; Index++)
+            for (Index = 0 ; Index <= Last; Index++)
             {
               this.ListNamespacePrefixes.SetItemChecked(Index, false);
             }

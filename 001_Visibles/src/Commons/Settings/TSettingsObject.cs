@@ -49,9 +49,9 @@ namespace Commons.Settings
             // A new serializer is built for each load. It is attached to the result so a later
             // StoreTo or Clone does not rebuild it.
             XmlSerializer serializer = new XmlSerializer(ClassInfo(Self));
-            object obj1 = serializer.Deserialize(Stream);
-            ((TSettingsObject) obj1).Serializer = serializer;
-            return obj1;
+            object Result = serializer.Deserialize(Stream);
+            ((TSettingsObject) Result).Serializer = serializer;
+            return Result;
         }
 
         public static object LoadFrom(MetaTSettingsObject Self, [In] string FileName)
@@ -75,9 +75,9 @@ namespace Commons.Settings
             // Same as the stream overload, but reads from an element already inside a larger XML
             // document.
             XmlSerializer serializer = new XmlSerializer(ClassInfo(Self));
-            object obj2 = serializer.Deserialize(new System.Xml.XmlNodeReader(Node));
-            ((TSettingsObject) obj2).Serializer = serializer;
-            return obj2;
+            object Result = serializer.Deserialize(new System.Xml.XmlNodeReader(Node));
+            ((TSettingsObject) Result).Serializer = serializer;
+            return Result;
         }
 
         public object Clone()
@@ -89,9 +89,9 @@ namespace Commons.Settings
             Stream.Position = 0L;
             // The copy comes back without its Serializer field set, so its first StoreTo builds
             // its own.
-            object obj1 = this.Serializer.Deserialize(Stream);
+            object Result = this.Serializer.Deserialize(Stream);
             TObjectHelper.Free(Stream);
-            return obj1;
+            return Result;
         }
 
         public void Free()
