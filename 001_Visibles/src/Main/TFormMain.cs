@@ -978,8 +978,7 @@ namespace Main
 			// adds two empty subitems.
 			while(Subitems.Count<=Index)
 				Subitems.Add("");
-			ListViewItem.ListViewSubItem Result=Subitems[Index];
-			return Result;
+			return Subitems[Index];
 		}
 		
 		/// <summary>
@@ -1061,8 +1060,8 @@ namespace Main
 											GetSubitem(NSItem.SubItems,1).Text="";
 										// Registering the namespace here means that, during a
 										// refresh, later types of the same namespace skip the
-										// lookup on line 974 and read their prefix from NSPrefixes
-										// instead.
+										// Namespaces lookup above and read their prefix from
+										// NSPrefixes instead.
 										NSPrefixes.Add(NSpace.ToUpper(),NSPrefix);
 										if(NSItem.Checked)
 											GetSubitem(NSItem.SubItems,2).Text="1";

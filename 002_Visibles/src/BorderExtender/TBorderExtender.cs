@@ -169,7 +169,7 @@ namespace Visibles.BorderExtender
             {
                 // Every control that still has a style is unhooked so the controls hold no
                 // handlers into a disposed extender.
-                System.Collections.IEnumerator LEnumerator = ((System.Collections.IEnumerable)this.FBorder3DStyle.Keys).GetEnumerator();
+                System.Collections.IEnumerator LEnumerator = this.FBorder3DStyle.Keys.GetEnumerator();
                 while (LEnumerator.MoveNext())
                 {
                     Control LControl = (Control)LEnumerator.Current;
@@ -193,7 +193,7 @@ namespace Visibles.BorderExtender
         /// </summary>
         public Color TweakColor(Color Color, int Delta)
         {
-            return Color.FromArgb((int)Color.A,
+            return Color.FromArgb(Color.A,
             Math.Min(Math.Max(Color.R + Delta, 0), 255),
             Math.Min(Math.Max(Color.G + Delta, 0), 255),
             Math.Min(Math.Max(Color.B + Delta, 0), 255)
@@ -202,7 +202,7 @@ namespace Visibles.BorderExtender
 
         public Color TweakColor(Color Color, int RDelta, int GDelta, int BDelta)
         {
-            return Color.FromArgb((int)Color.A,
+            return Color.FromArgb(Color.A,
             Math.Min(Math.Max(Color.R + RDelta, 0), 255),
             Math.Min(Math.Max(Color.G + GDelta, 0), 255),
             Math.Min(Math.Max(Color.B + BDelta, 0), 255)

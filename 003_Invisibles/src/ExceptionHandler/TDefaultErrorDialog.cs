@@ -179,8 +179,7 @@ namespace Invisibles.ExceptionHandler
 
 		private void CopyBtn_Click(object sender, System.EventArgs e)
 		{
-			string sClipBoardText = this.eFullErrorText.Text;
-			System.Windows.Forms.Clipboard.SetDataObject(sClipBoardText, true);
+			System.Windows.Forms.Clipboard.SetDataObject(this.eFullErrorText.Text, true);
 		}
 
 		private void ContinueBtn_Click(object sender, System.EventArgs e)
@@ -254,9 +253,7 @@ namespace Invisibles.ExceptionHandler
 			// Adding 0x0C0C0C to the packed ARGB value raises each of red, green and blue by 12,
 			// lightening the text box background. A channel above 243 would carry into the next
 			// channel.
-			int tmp = this.eFullErrorText.BackColor.ToArgb();
-			tmp+= 0xc0c0c;
-			this.eFullErrorText.BackColor = System.Drawing.Color.FromArgb(tmp);
+			this.eFullErrorText.BackColor = System.Drawing.Color.FromArgb(this.eFullErrorText.BackColor.ToArgb() + 0xc0c0c);
 
 			this.ResumeLayout();
 		}

@@ -81,7 +81,7 @@ namespace Invisibles.Splash
 				if (FadingInterval != 0)
 				{
 					TimerFading = new System.Timers.Timer();
-					TimerFading.SynchronizingObject = FSplashForm as System.ComponentModel.ISynchronizeInvoke;
+					TimerFading.SynchronizingObject = FSplashForm;
 					TimerFading.Elapsed += new System.Timers.ElapsedEventHandler(TimerFadingElapsed);
 					TimerFading.Interval = FadingInterval;
 					TimerFading.AutoReset = true;
